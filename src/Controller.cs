@@ -407,7 +407,7 @@ if(!mset)
 	{if(Global.player1) score1 += plus; else score2 +=plus; plus = 0;}
 	
    else
-   {if(Global.player1) score1 -= minus; else score2 -= minus; minus = 0;if(Global.player1){ Global.player1 = false;} else{ Global.player1=true;}if(Global.mode == 1) wari_change = true;}
+   {if(Global.player1) score1 -= minus; else score2 -= minus; minus = 0;plus = 0;if(Global.player1){ Global.player1 = false;} else{ Global.player1=true;}if(Global.mode == 1) wari_change = true;}
    tyel = false;
 tgre = false;
 tbro = false;
@@ -479,7 +479,7 @@ public void OnGUI()
 					{
 					var touch = Input.GetTouch(0);
 					var touchPhase  = Input.GetTouch(0).phase;
-					if (touchPhase == TouchPhase.Moved) {endPos = touch.position;hp = endPos.y;hph = endPos.x;}
+					if (touchPhase == TouchPhase.Moved) {endPos = touch.position;hp = endPos.y/scaleY;hph = endPos.x/scaleX;}
 					}
 					hp = Mathf.Clamp(hp,220,520);
 					hph = Mathf.Clamp(hph,500,720);

@@ -33,7 +33,12 @@ public class ball : MonoBehaviour {
 	// Update is called once per frame
 	public void Update()
 	{
-		if(shot && resting()) {shot = false; next = true;}
+		if(shot && resting())
+		{
+			// missing every ball is a foul too
+			if(!touched) {foul = true; Controller.minus = Mathf.Max(Controller.minus,4,on());}
+			shot = false; next = true;
+		}
 	}
 	
 	bool resting()

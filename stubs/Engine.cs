@@ -111,7 +111,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public const int width = 1280, height = 800;
+		public static int width = 1280, height = 800;
 	}
 
 	// kept in a plain file, one "key<TAB>value" a line

@@ -12,6 +12,7 @@ public class Jobs
 	{
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 		Controller.splash = false;
+		Screen.width = 1280; Screen.height = 800;
 		ball.next = ball.foul = pocket.pot = pocket.fal = false;
 		Host.Start();
 	}
@@ -179,6 +180,8 @@ public class Jobs
 		Assert.Contains("texture dot (640,240,60,60)", Do("drag 640 400 0 -10 10"));
 		Do("tap 80 730");
 		Assert.Equal(0.93f, GameObject.Find("manna(Clone)").GetComponent<Collider>().material.bounciness, 3);
+		Screen.width = 1920; Screen.height = 1200;
+		Assert.Contains("texture dot (640,240,60,60)", Do("tap 90 900", "drag 960 600 0 -15 10"));
 	}
 
 	[Fact]
@@ -226,6 +229,7 @@ public class Jobs
 		Assert.Contains("texture fool", foul);
 		Assert.Contains("label -3\n", foul);
 		Assert.Contains("label -9\n", Shot("pink(Clone)", null));
+		Assert.Contains("label -13\n", Shot(null, null));
 	}
 
 	[Fact]
@@ -237,6 +241,8 @@ public class Jobs
 		Assert.Contains("texture fool", foul);
 		Assert.Contains("label -4\n", foul);
 		Assert.Equal("(-20.3, -1.54, 2.15)", At("yellow(Clone)").ToString());
+		Assert.Contains("label -10\n", Shot("pink(Clone)", "red1"));
+		Assert.Contains("label -10\n", Shot("yellow(Clone)", null));
 	}
 
 	[Fact]
@@ -257,7 +263,7 @@ public class Jobs
 		string table = Do("tap 1150 70");
 		foreach (string shown in new[] { "label Alice Turn...", "label Alice\n", "label Bob\n", "texture flags[4] (165,18,60,60)", "texture flags[7] (1050,18,60,60)", "texture nred (480,16,60,60)" })
 			Assert.Contains(shown, table);
-		Assert.Contains("label Bob Turn...", Shot(null, null));
+		Assert.Contains("label Bob Turn...", Shot("red1", null));
 		Assert.Contains("label Do you Want Bob to Play Again?", Shot("pink(Clone)", null));
 		string again = Do("tap 850 492");
 		Assert.Contains("label Bob Turn...", again);
