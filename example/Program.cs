@@ -72,9 +72,9 @@ public static class Host
 				hole.gameObject.AddComponent<pocket>();
 			}
 		c.lr = Make("lr", 0, 0, 0).AddComponent<LineRenderer>();
-		GameObject music = Make("muyic", 0, 0, 0);
+		GameObject music = Make("music", 0, 0, 0);
 		music.AddComponent<AudioSource>();
-		Fill(music.AddComponent<muyic>());
+		Fill(music.AddComponent<music>());
 	}
 
 	static GameObject Make(string name, float x, float y, float z)

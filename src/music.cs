@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class muyic : MonoBehaviour {
+public class music : MonoBehaviour {
 
 	public AudioClip bg;
 
