@@ -16,7 +16,7 @@ private float distance,mangof,variablef,h_variablef;
 public LineRenderer lr,blr;
 public PhysicMaterial metal;
 public AudioClip chalk,hit_sound;
-private bool khed,atom,shot,flik,daction,isGameOver,isGamePaused,btn,cue_point,fol,lleft,rrite,wari_change,tcam,mycam,camo;
+private bool khed,atom,shot,flik,daction,isGameOver,isGamePaused,btn,cue_point,fol,can_sink,can_rise,wari_change,tcam,mycam,camo;
 private float native_width = 1280;
 private float native_height = 800;
 private float mango,stime,svalue,hp,hph,amb,rem_time = 5,Radius=2,Dist,tt=3; 
@@ -54,8 +54,8 @@ score2 = 0;
 minus = 0;
 plus = 0;
 Global.player1 = true;
-lleft = true; 
-rrite = true;
+can_sink = true; 
+can_rise = true;
 red = true; 
 any = false;
 yel = false;
@@ -304,8 +304,8 @@ public void Update()
 	if(ball.foul) {ball.foul = false;fol = true;}
 	if(pocket.fal) {pocket.fal = false;fol = true;}
 	
-	if(transform.position.y >= 10) rrite = false; else rrite = true;
-	if(transform.position.y <=	1) lleft = false; else lleft = true;
+	if(transform.position.y >= 10) can_rise = false; else can_rise = true;
+	if(transform.position.y <=	1) can_sink = false; else can_sink = true;
 	
 	
 	if(Input.touchCount >0 && btn && !cue_point && atom && !wari_change)
@@ -329,8 +329,8 @@ public void Update()
 					}
 				else
 				{
-				if(touch.deltaPosition.y > 3 && rrite) transform.position = new Vector3(transform.position.x,transform.position.y+ 0.2f,transform.position.z);
-				else if(touch.deltaPosition.y <-3 && lleft)	transform.position = new Vector3(transform.position.x,transform.position.y- 0.2f,transform.position.z);
+				if(touch.deltaPosition.y > 3 && can_rise) transform.position = new Vector3(transform.position.x,transform.position.y+ 0.2f,transform.position.z);
+				else if(touch.deltaPosition.y <-3 && can_sink)	transform.position = new Vector3(transform.position.x,transform.position.y- 0.2f,transform.position.z);
 				amb +=Time.deltaTime;
 				transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(force.x/20),amb));
 				danda.transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(force.x/20),amb));
