@@ -12,14 +12,14 @@ private Vector2 endPos;
 private Vector2 force;
 private Vector3 fwd,cam_pos,cam_rot;
 public float radius=4;
-private float distance,mangof,variablef,h_variablef;
+private float distance,foul_time,foul_width,foul_height;
 public LineRenderer lr,blr;
 public PhysicMaterial metal;
 public AudioClip chalk,hit_sound;
-private bool khed,atom,shot,flik,daction,isGameOver,isGamePaused,btn,cue_point,fol,can_sink,can_rise,wari_change,tcam,mycam,camo;
+private bool striking,hit_released,shot,flik,daction,isGameOver,isGamePaused,btn,cue_point,fol,can_sink,can_rise,turn_change,tcam,mycam,camo;
 private float native_width = 1280;
 private float native_height = 800;
-private float mango,stime,svalue,hp,hph,amb,rem_time = 5,Radius=2,Dist,tt=3; 
+private float power_time,stime,svalue,hp,hph,aim_time,rem_time = 5,Radius=2,Dist,turn_time=3; 
 private int inc_dec,nor; 
 public GUIStyle hit_btn,point,labelStyle,cStyle,camu_t,camu_3d,done,pause,yes,no;
 private int cbcount;
@@ -46,7 +46,7 @@ clevel = 900;
 variable = 0;
 isGameOver = false;
 isGamePaused = false;
-atom = true;
+hit_released = true;
 btn = false;
 Global.mnum = false;
 score1 = 0;
@@ -141,7 +141,7 @@ public void FixedUpdate()
 			}
 		}
 }
-IEnumerator chupo()
+IEnumerator cueball_back()
 {
 	yield return new WaitForSeconds(2);
 	ball_main = (GameObject)Instantiate(ball_pre);
@@ -194,7 +194,7 @@ public void Update()
 			else if(minus<5){if(blu || any && tblu) {minus=5;}
 			else if(minus<6){if(pin || any && tpin) {minus=6;}
 			else if(bla || any && tbla) {minus=7;} else {minus=4;}}}}
-			StartCoroutine(chupo());
+			StartCoroutine(cueball_back());
 		}
 	if(pocket.pot && pocket.naam =="yellow(Clone)" && ball.next)
 		{
@@ -308,7 +308,7 @@ public void Update()
 	if(transform.position.y <=	1) can_sink = false; else can_sink = true;
 	
 	
-	if(Input.touchCount >0 && btn && !cue_point && atom && !wari_change)
+	if(Input.touchCount >0 && btn && !cue_point && hit_released && !turn_change)
 		{
 		var touch = Input.GetTouch(0);
 		var touchPhase  = Input.GetTouch(0).phase;
@@ -323,30 +323,30 @@ public void Update()
 				if(!mset)
 				if(mycam)
 				{
-				amb +=Time.deltaTime;
-						transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(touch.deltaPosition.y+touch.deltaPosition.x),amb));
-						danda.transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(touch.deltaPosition.y+touch.deltaPosition.x),amb)) ;
+				aim_time +=Time.deltaTime;
+						transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(touch.deltaPosition.y+touch.deltaPosition.x),aim_time));
+						danda.transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(touch.deltaPosition.y+touch.deltaPosition.x),aim_time)) ;
 					}
 				else
 				{
 				if(touch.deltaPosition.y > 3 && can_rise) transform.position = new Vector3(transform.position.x,transform.position.y+ 0.2f,transform.position.z);
 				else if(touch.deltaPosition.y <-3 && can_sink)	transform.position = new Vector3(transform.position.x,transform.position.y- 0.2f,transform.position.z);
-				amb +=Time.deltaTime;
-				transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(force.x/20),amb));
-				danda.transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(force.x/20),amb));
+				aim_time +=Time.deltaTime;
+				transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(force.x/20),aim_time));
+				danda.transform.RotateAround(ball_main.transform.position,Vector3.up, Mathf.Lerp(0,(force.x/20),aim_time));
 				}
 			
 			}
 		else if (touchPhase == TouchPhase.Ended)
 			{
-			amb = 0;
+			aim_time = 0;
 			}
 		}
 	fwd.x = Camera.main.transform.TransformDirection(Vector3.forward).x;
 	fwd.z = Camera.main.transform.TransformDirection(Vector3.forward).z;
 	if(!top_cam.active || (tcam&&mycam))
 	{
-	if(!khed)
+	if(!striking)
 	{
 	if(Physics.Raycast(ball_main.transform.position,fwd,out mid_hit))
 		{
@@ -377,7 +377,7 @@ iTween.RotateTo(this.gameObject,new Vector3(50,0,0),1);
 }
 IEnumerator action()
     {
-khed = true;
+striking = true;
 			dir = Camera.main.transform.forward;
 			if(!mycam) {cammove();camo = true;} else {top_cam.SetActive(true);}
 			danda.rigidbody.AddForce(dir.x *-400* variable,0,dir.z *-400* variable );
@@ -396,7 +396,7 @@ iTween.Stop();
 transform.position = cam_pos;
 transform.eulerAngles = cam_rot;
 camo =false;
-khed = false;
+striking = false;
 if(mset) top_cam.SetActive(true);
 if(!mset) 
    {
@@ -407,7 +407,7 @@ if(!mset)
 	{if(Global.player1) score1 += plus; else score2 +=plus; plus = 0;}
 	
    else
-   {if(Global.player1) score1 -= minus; else score2 -= minus; minus = 0;plus = 0;if(Global.player1){ Global.player1 = false;} else{ Global.player1=true;}if(Global.mode == 1) wari_change = true;}
+   {if(Global.player1) score1 -= minus; else score2 -= minus; minus = 0;plus = 0;if(Global.player1){ Global.player1 = false;} else{ Global.player1=true;}if(Global.mode == 1) turn_change = true;}
    tyel = false;
 tgre = false;
 tbro = false;
@@ -575,21 +575,21 @@ public void OnGUI()
 			GUI.DrawTexture(new Rect(462,0,356,90),spatti);
 			GUI.Label(new Rect(755,28,200,200),(score2+score1).ToString(),labelStyle);
 			}
-		if(btn && !cue_point && !wari_change)
+		if(btn && !cue_point && !turn_change)
 			{
 				if(GUI.Button(new Rect(10,550,100,100),string.Empty,point) ){hp=370;hph = 610; cue_point = true;}
 				if(GUI.Button(new Rect(1180,30,50,50),string.Empty,pause)) 
 				{
 				SendMessage("ShowUHAAd",SendMessageOptions.DontRequireReceiver);Time.timeScale = 0;isGamePaused = true;}
 			if(Global.mode == 1)		if(Global.player1)
-			{tt-=Time.deltaTime/2;
-			if(tt > 0)
+			{turn_time-=Time.deltaTime/2;
+			if(turn_time > 0)
 GUI.Label(new Rect(0,100,1280,100),Global.name1 +" Turn...",cStyle);
 			}
 			else
 			{	
-						tt-=Time.deltaTime/2;
-			if(tt > 0)
+						turn_time-=Time.deltaTime/2;
+			if(turn_time > 0)
 			GUI.Label(new Rect(0,100,1280,100),Global.name2 +" Turn...",cStyle);}
 		if(clevel == 900)
 					{
@@ -615,59 +615,59 @@ GUI.Label(new Rect(0,100,1280,100),Global.name1 +" Turn...",cStyle);
 	GUI.DrawTexture(new Rect(1200,175,63,450),pb_bg);
 if(GUI.RepeatButton(new Rect(native_width-128,native_height-128,128,128),string.Empty,hit_btn)&&!flik)	
 						{
-						atom = false;
+						hit_released = false;
 							if(inc_dec%2 == 0)
 										{
-											mango += Time.deltaTime;
-																variable = Mathf.Lerp(0,5,mango);
+											power_time += Time.deltaTime;
+																variable = Mathf.Lerp(0,5,power_time);
 																if(variable == 5)
 																	{
-																		mango = 0;
+																		power_time = 0;
 																		inc_dec ++;
 																	}
 										}
 										else
 										{
-											mango += Time.deltaTime;
-																variable = Mathf.Lerp(5,0,mango);
+											power_time += Time.deltaTime;
+																variable = Mathf.Lerp(5,0,power_time);
 																if(variable == 0)
 																	{
-																		mango = 0;
+																		power_time = 0;
 																		inc_dec ++;
 																	}
 										}	
 										GUI.DrawTexture(new Rect(1210,605,40,-82*variable),pb);
 						}
-	else if(Event.current.type == EventType.Repaint && !atom)	
+	else if(Event.current.type == EventType.Repaint && !hit_released)	
 						{
-						atom = true;
-							mango = 0;
+						hit_released = true;
+							power_time = 0;
 							inc_dec = 0;
 							stime = 0;
 						dir = Camera.main.transform.forward;
 						if(!flik)StartCoroutine(action());
 						}
 			}
-			else tt=3;
+			else turn_time=3;
 if(fol)
 {
 rem_time -=Time.deltaTime;
-if(rem_time < 1){mangof = 0;fol = false; rem_time = 5;}
+if(rem_time < 1){foul_time = 0;fol = false; rem_time = 5;}
 else
 						{
-						mangof += Time.deltaTime/2;
-												variablef = Mathf.Lerp(0,270,mangof);	h_variablef = Mathf.Lerp(0,100,mangof);	
-							GUI.DrawTexture(new Rect(native_width/2-variablef/2,native_height/2-h_variablef/2,variablef,h_variablef),fool);
+						foul_time += Time.deltaTime/2;
+												foul_width = Mathf.Lerp(0,270,foul_time);	foul_height = Mathf.Lerp(0,100,foul_time);	
+							GUI.DrawTexture(new Rect(native_width/2-foul_width/2,native_height/2-foul_height/2,foul_width,foul_height),fool);
 					}
 }
-			if(wari_change)
+			if(turn_change)
 			{
 			GUI.DrawTexture(new Rect(0,0,1280,800),dark);
 			if(Global.player1)	GUI.Label(new Rect(170,280,940,100),"Do you Want " + Global.name2 +" to Play Again?",cStyle);
 				else GUI.Label(new Rect(170,280,940,100),"Do you Want " +Global.name1+" to Play Again?",cStyle);
-				if(GUI.Button(new Rect(300,450,260,85),string.Empty,no)) wari_change =false;
+				if(GUI.Button(new Rect(300,450,260,85),string.Empty,no)) turn_change =false;
 				if(GUI.Button(new Rect(720,450,260,85),string.Empty,yes)) {if(Global.player1){ Global.player1 = false;}
-			else{ Global.player1=true;}wari_change =false;}
+			else{ Global.player1=true;}turn_change =false;}
 			}
 }
 }
