@@ -28,7 +28,7 @@ public static Vector3 dir;
 public Texture pb_bg,pb,dark,dot,nany,nred,nyellow,ngreen,nbrown,nblue,npink,nblack,patti,gpatti,spatti,teer;
 public Texture[] flags = new Texture[10];
 public Texture kpp,gameover,gamepaused,fool;
-public static float variable;
+public static float power;
 public GUIStyle l1,l2,l3,l4,pont,mainmenu,resume,restart;
 public static float clevel;
 public static int minus;
@@ -43,7 +43,7 @@ cam_pos = transform.position;
 cam_rot = transform.eulerAngles;
 mset = true;
 clevel = 900;
-variable = 0;
+power = 0;
 isGameOver = false;
 isGamePaused = false;
 hit_released = true;
@@ -380,9 +380,9 @@ IEnumerator action()
 striking = true;
 			dir = Camera.main.transform.forward;
 			if(!mycam) {cammove();camo = true;} else {top_cam.SetActive(true);}
-			danda.rigidbody.AddForce(dir.x *-400* variable,0,dir.z *-400* variable );
+			danda.rigidbody.AddForce(dir.x *-400* power,0,dir.z *-400* power );
 			yield return new WaitForSeconds(0.4f);
-			danda.rigidbody.AddForce(dir.x * 1000 * variable,0,dir.z * 1000 * variable);
+			danda.rigidbody.AddForce(dir.x * 1000 * power,0,dir.z * 1000 * power);
 			tcam = false;
 			btn = false;
 if(clevel == 900)			clevel = 800;
@@ -619,8 +619,8 @@ if(GUI.RepeatButton(new Rect(native_width-128,native_height-128,128,128),string.
 							if(inc_dec%2 == 0)
 										{
 											power_time += Time.deltaTime;
-																variable = Mathf.Lerp(0,5,power_time);
-																if(variable == 5)
+																power = Mathf.Lerp(0,5,power_time);
+																if(power == 5)
 																	{
 																		power_time = 0;
 																		inc_dec ++;
@@ -629,14 +629,14 @@ if(GUI.RepeatButton(new Rect(native_width-128,native_height-128,128,128),string.
 										else
 										{
 											power_time += Time.deltaTime;
-																variable = Mathf.Lerp(5,0,power_time);
-																if(variable == 0)
+																power = Mathf.Lerp(5,0,power_time);
+																if(power == 0)
 																	{
 																		power_time = 0;
 																		inc_dec ++;
 																	}
 										}	
-										GUI.DrawTexture(new Rect(1210,605,40,-82*variable),pb);
+										GUI.DrawTexture(new Rect(1210,605,40,-82*power),pb);
 						}
 	else if(Event.current.type == EventType.Repaint && !hit_released)	
 						{

@@ -189,7 +189,7 @@ public class Jobs
 	{
 		Practice();
 		Do("tap 1150 70", "hold 1216 736 0.5");
-		Assert.Equal(2.6f, Controller.variable, 3);
+		Assert.Equal(2.6f, Controller.power, 3);
 		Do("wait 3.5");
 		Assert.Equal("(-6.5, 40, -30)", At("camera").ToString());
 		Assert.Equal(600 * 2.6 * Math.Cos(Math.PI / 9), GameObject.Find("danda").rigidbody.velocity.x, 0);
