@@ -186,7 +186,7 @@ void cbb()
 }
 public void Update()
 {
-	if(pocket.pot && pocket.naam =="manna(Clone)")
+	if(pocket.pot && pocket.potted =="manna(Clone)")
 		{
 			pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();	fol = true;
 			
@@ -196,7 +196,7 @@ public void Update()
 			else if(bla || any && tbla) {minus=7;} else {minus=4;}}}}
 			StartCoroutine(cueball_back());
 		}
-	if(pocket.pot && pocket.naam =="yellow(Clone)" && ball.next)
+	if(pocket.pot && pocket.potted =="yellow(Clone)" && ball.next)
 		{
 			pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();
 			if(yel) {yel = false;gre = true; plus = 2;}
@@ -205,7 +205,7 @@ public void Update()
 			ball_yellow = (GameObject)Instantiate(yellow_pre);}
 			ball.next = false;regen();
 		}
-	if(pocket.pot && pocket.naam =="green(Clone)" && ball.next)
+	if(pocket.pot && pocket.potted =="green(Clone)" && ball.next)
 		{
 			pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();
 			if(gre) {gre = false;bro = true; plus = 3;}
@@ -213,7 +213,7 @@ public void Update()
 			else {if(any && tblu) {minus=5;} else if(any && tpin) {minus=6;} else if(any && tbla) {minus=7;} else {minus=4;}ball_green = (GameObject)Instantiate(green_pre);}
 			ball.next = false; regen();
 		}
-	if(pocket.pot && pocket.naam =="brown(Clone)" && ball.next)
+	if(pocket.pot && pocket.potted =="brown(Clone)" && ball.next)
 		{
 			pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();
 			if(bro) {bro = false;blu = true; plus = 4;}
@@ -221,7 +221,7 @@ public void Update()
 			else {if(any && tblu) {minus=5;} else if(any && tpin) {minus=6;} else if(any && tbla) {minus=7;}else {minus=4;}ball_brown = (GameObject)Instantiate(brown_pre);}
 			ball.next = false;regen();
 		}
-	if(pocket.pot && pocket.naam =="blue(Clone)" && ball.next)
+	if(pocket.pot && pocket.potted =="blue(Clone)" && ball.next)
 		{
 			pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();
 			if(blu) {blu = false;pin = true; plus = 5;}
@@ -229,7 +229,7 @@ public void Update()
 			else {if(any && tpin) {minus=6;} else if(any && tbla) {minus=7;}else {minus=5;}ball_blue = (GameObject)Instantiate(blue_pre);}
 			ball.next = false; regen();
 		}
-	if(pocket.pot && pocket.naam =="pink(Clone)" && ball.next)
+	if(pocket.pot && pocket.potted =="pink(Clone)" && ball.next)
 		{
 			pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();
 			if(pin) {pin = false;bla = true; plus = 6;}
@@ -237,7 +237,7 @@ public void Update()
 			else {if(any && tbla) {minus=7;}else {minus=6;}ball_pink = (GameObject)Instantiate(pink_pre);}
 			ball.next = false;regen();
 		}
-	if(pocket.pot && pocket.naam =="black(Clone)" && ball.next)
+	if(pocket.pot && pocket.potted =="black(Clone)" && ball.next)
 		{
 			pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();
 			if(bla) {bla = false;plus = 7;isGameOver=true;}
@@ -246,53 +246,53 @@ public void Update()
 			ball.next = false;regen();
 		}
 	
-	if(pocket.pot && pocket.naam =="red1"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();
+	if(pocket.pot && pocket.potted =="red1"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();
 	ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen();red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false; }
 	else regen();}
-	if(pocket.pot && pocket.naam =="red2"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
+	if(pocket.pot && pocket.potted =="red2"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen();red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false; }
 	else regen();}
-	if(pocket.pot && pocket.naam =="red3"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
+	if(pocket.pot && pocket.potted =="red3"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen();red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false; }
 	else regen();}
-	if(pocket.pot && pocket.naam =="red4"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
+	if(pocket.pot && pocket.potted =="red4"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen();red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;}
 	else regen();}
-	if(pocket.pot && pocket.naam =="red5"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
+	if(pocket.pot && pocket.potted =="red5"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen();red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;}
 	else regen();}
-	if(pocket.pot && pocket.naam =="red6"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
+	if(pocket.pot && pocket.potted =="red6"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen();red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;}
 	else regen();}
-	if(pocket.pot && pocket.naam =="red7"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
+	if(pocket.pot && pocket.potted =="red7"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen(); red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false; }
 	else regen();}
-	if(pocket.pot && pocket.naam =="red8"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
+	if(pocket.pot && pocket.potted =="red8"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen();red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;}
 	else regen();}
-	if(pocket.pot && pocket.naam =="red9"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
+	if(pocket.pot && pocket.potted =="red9"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen();red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;}
 	else regen();}
-	if(pocket.pot && pocket.naam =="red10"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
+	if(pocket.pot && pocket.potted =="red10"  && ball.next) {pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();ball.next = false;
 	if(any) {if(tyel || tgre || tbro) {minus=4;} else if(tblu) {minus=5;} else if(tpin) {minus=6;} else if(tbla) {minus=7;}
 	red = true; any = false; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;regen();}
 	else if(red) {plus=1;regen();red = false; any = true; yel = false; gre = false; bro = false; blu = false; pin = false; bla = false;}
@@ -302,7 +302,7 @@ public void Update()
 	
 	if(ball.next ) {ball.next = false;regen();}
 	if(ball.foul) {ball.foul = false;fol = true;}
-	if(pocket.fal) {pocket.fal = false;fol = true;}
+	if(pocket.foul) {pocket.foul = false;fol = true;}
 	
 	if(transform.position.y >= 10) can_rise = false; else can_rise = true;
 	if(transform.position.y <=	1) can_sink = false; else can_sink = true;

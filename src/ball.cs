@@ -9,9 +9,9 @@ public class ball : MonoBehaviour {
 	// The cue starts a shot; the first ball touched then must be on
 	public void OnCollisionEnter(Collision col)
 	{
-		string naam = col.gameObject.name;
-		if(naam == "danda") {shot = true; touched = false; return;}
-		int hit = value(naam);
+		string other = col.gameObject.name;
+		if(other == "danda") {shot = true; touched = false; return;}
+		int hit = value(other);
 		if(!shot || touched || hit == 0) return;
 		touched = true;
 		if(Controller.any && hit > 1)
@@ -48,10 +48,10 @@ public class ball : MonoBehaviour {
 		return true;
 	}
 	
-	int value(string naam)
+	int value(string name)
 	{
-		if(naam.StartsWith("red")) return 1;
-		int i = System.Array.IndexOf(colours,naam);
+		if(name.StartsWith("red")) return 1;
+		int i = System.Array.IndexOf(colours,name);
 		return i < 0 ? 0 : i + 2;
 	}
 	

@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class pocket : MonoBehaviour {
 
-	public static bool pot,fal;
-	public static string naam;
+	public static bool pot,foul;
+	public static string potted;
 
 	// A ball drops into the pocket and leaves the table
 	public void OnTriggerEnter(Collider other)
 	{
-		naam = other.gameObject.name;
+		potted = other.gameObject.name;
 		pot = true;
-		if(!on(naam)) fal = true;
+		if(!on(potted)) foul = true;
 		Destroy(other.gameObject);
 	}
 	

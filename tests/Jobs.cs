@@ -13,7 +13,7 @@ public class Jobs
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 		Controller.splash = false;
 		Screen.width = 1280; Screen.height = 800;
-		ball.next = ball.foul = pocket.pot = pocket.fal = false;
+		ball.next = ball.foul = pocket.pot = pocket.foul = false;
 		Host.Start();
 	}
 
