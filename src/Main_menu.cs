@@ -59,7 +59,7 @@ public class main_menu : MonoBehaviour {
 	private bool isquit=false;
 	private bool issplash=false;
 	private bool kala=false;
-	private bool loding=false;
+	private bool loading=false;
 	private bool pinfo=false;
 	 
 	 
@@ -95,13 +95,13 @@ public class main_menu : MonoBehaviour {
 			isquit=false; 
 		} 
 		 
-		StartCoroutine_Auto(udfstart());
+		StartCoroutine_Auto(splash_then_menu());
 		
 		Handheld.StopActivityIndicator();
 	 
 	}
 	
-	public IEnumerator udfstart()
+	public IEnumerator splash_then_menu()
 	{	
 		if(Controller.splash == false)
 		{
@@ -500,7 +500,7 @@ public class main_menu : MonoBehaviour {
 		}
 		
 		
-		if(loding)
+		if(loading)
 		{
 			GUI.DrawTexture(new Rect(0,0,native_width,native_height),bg);
 			GUI.DrawTexture(new Rect(0,0,native_width,native_height),dark);
