@@ -201,7 +201,7 @@ public void Update()
 			pocket.pot = false;	cbcount++;	if(cbcount % 3 == 0)cbb();
 			if(yel) {yel = false;gre = true; plus = 2;}
 			else if(any && tyel) {any = false;tyel = false;red = true; plus = 2;ball_yellow = (GameObject)Instantiate(yellow_pre);}
-			else {if(any && tblu) {minus=5;} else if(any && tpin) {minus=6;} else if(any && tpin) {minus=6;} else if(any && tbla) {minus=7;} else {minus=4;}
+			else {if(any && tblu) {minus=5;} else if(any && tpin) {minus=6;} else if(any && tbla) {minus=7;} else {minus=4;}
 			ball_yellow = (GameObject)Instantiate(yellow_pre);}
 			ball.next = false;regen();
 		}
@@ -311,12 +311,11 @@ public void Update()
 	if(Input.touchCount >0 && btn && !cue_point && hit_released && !turn_change)
 		{
 		var touch = Input.GetTouch(0);
-		var touchPhase  = Input.GetTouch(0).phase;
-		if(touchPhase == TouchPhase.Began) 	
+		if(touch.phase == TouchPhase.Began) 	
 				{
 					startPos = touch.position;
 				}
-		else if (touchPhase == TouchPhase.Moved)
+		else if (touch.phase == TouchPhase.Moved)
 			{
 				endPos = touch.position;
 				force = endPos - startPos;
@@ -337,7 +336,7 @@ public void Update()
 				}
 			
 			}
-		else if (touchPhase == TouchPhase.Ended)
+		else if (touch.phase == TouchPhase.Ended)
 			{
 			aim_time = 0;
 			}
@@ -418,7 +417,7 @@ tbla = false;
    if(any) {any = false;red = true;}
    if(laal.transform.childCount==0 && red && !any){red = false;yel = true;}
 	lr.SetVertexCount(2);
-	transform.eulerAngles= new Vector3(20,0,0); transform.eulerAngles = new Vector3(20,90,0); transform.eulerAngles = new Vector3(20,90,0);
+	transform.eulerAngles = new Vector3(20,90,0);
 	transform.position =new Vector3(ball_main.transform.position.x-12,transform.position.y,ball_main.transform.position.z);
 	danda.transform.eulerAngles=new Vector3(357,270,0);danda.transform.position =new Vector3(ball_main.transform.position.x-12,-0.8254167f,ball_main.transform.position.z);
 		if(!mycam)
@@ -478,8 +477,7 @@ public void OnGUI()
 					if(GUI.RepeatButton(new Rect(native_width/2-200,native_height/2-200,400,400),string.Empty,pont) && Input.touchCount >0)
 					{
 					var touch = Input.GetTouch(0);
-					var touchPhase  = Input.GetTouch(0).phase;
-					if (touchPhase == TouchPhase.Moved) {endPos = touch.position;hp = endPos.y/scaleY;hph = endPos.x/scaleX;}
+					if (touch.phase == TouchPhase.Moved) {endPos = touch.position;hp = endPos.y/scaleY;hph = endPos.x/scaleX;}
 					}
 					hp = Mathf.Clamp(hp,220,520);
 					hph = Mathf.Clamp(hph,500,720);
