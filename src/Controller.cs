@@ -440,10 +440,10 @@ public void OnGUI()
 	GUI.DrawTexture(new Rect(0,0,native_width,native_height),dark);
 	SendMessage("ShowUHCAd",SendMessageOptions.DontRequireReceiver);
 	GUI.DrawTexture(new Rect(native_width/2-gameover.width/2,200,gameover.width,gameover.height),gameover);
-	GUI.Label(new Rect(0,275,1280,100),Global.name1+" : "+score1.ToString()+"   "+Global.name2+" : "+score2.ToString(),cStyle);
-	if(score1 > score2) GUI.Label(new Rect(0,375,1280,100),Global.name1 +" Wins",cStyle);
-	else if(score2 > score1) GUI.Label(new Rect(0,375,1280,100),Global.name2 +" Wins",cStyle);
-	else GUI.Label(new Rect(0,375,1280,100),"Match Draw...",cStyle);
+	GUI.Label(new Rect(0,275,native_width,100),Global.name1+" : "+score1.ToString()+"   "+Global.name2+" : "+score2.ToString(),cStyle);
+	if(score1 > score2) GUI.Label(new Rect(0,375,native_width,100),Global.name1 +" Wins",cStyle);
+	else if(score2 > score1) GUI.Label(new Rect(0,375,native_width,100),Global.name2 +" Wins",cStyle);
+	else GUI.Label(new Rect(0,375,native_width,100),"Match Draw...",cStyle);
 				if(GUI.Button(new Rect(360,470,260,85),string.Empty,mainmenu)) 
 				{	if(PlayerPrefs.GetInt("sound") == 0)audio.PlayOneShot(hit_sound);
 				Application.LoadLevel("main_menu");}
@@ -473,7 +473,7 @@ public void OnGUI()
 	{
 	if(cue_point)
 					{
-					GUI.DrawTexture(new Rect(0,0,1280,800),dark);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),dark);
 					if(GUI.RepeatButton(new Rect(native_width/2-200,native_height/2-200,400,400),string.Empty,pont) && Input.touchCount >0)
 					{
 					var touch = Input.GetTouch(0);
@@ -490,7 +490,7 @@ public void OnGUI()
 					}
 	if(mset)
 			{
-			GUI.Label(new Rect(0,0,1280,100),"Place The CueBall...",cStyle);
+			GUI.Label(new Rect(0,0,native_width,100),"Place The CueBall...",cStyle);
 			if(GUI.Button(new Rect(1080,20,140,100),string.Empty,done))
 			{
 			mset = false;	red1 = GameObject.Find("red1");
@@ -582,13 +582,13 @@ public void OnGUI()
 			if(Global.mode == 1)		if(Global.player1)
 			{turn_time-=Time.deltaTime/2;
 			if(turn_time > 0)
-GUI.Label(new Rect(0,100,1280,100),Global.name1 +" Turn...",cStyle);
+GUI.Label(new Rect(0,100,native_width,100),Global.name1 +" Turn...",cStyle);
 			}
 			else
 			{	
 						turn_time-=Time.deltaTime/2;
 			if(turn_time > 0)
-			GUI.Label(new Rect(0,100,1280,100),Global.name2 +" Turn...",cStyle);}
+			GUI.Label(new Rect(0,100,native_width,100),Global.name2 +" Turn...",cStyle);}
 		if(clevel == 900)
 					{
 		if(GUI.Button(new Rect(15  ,690,100,100),string.Empty,l1)) {	if(PlayerPrefs.GetInt("sound") == 0)audio.PlayOneShot(chalk);clevel = 900;}
@@ -660,7 +660,7 @@ else
 }
 			if(turn_change)
 			{
-			GUI.DrawTexture(new Rect(0,0,1280,800),dark);
+			GUI.DrawTexture(new Rect(0,0,native_width,native_height),dark);
 			if(Global.player1)	GUI.Label(new Rect(170,280,940,100),"Do you Want " + Global.name2 +" to Play Again?",cStyle);
 				else GUI.Label(new Rect(170,280,940,100),"Do you Want " +Global.name1+" to Play Again?",cStyle);
 				if(GUI.Button(new Rect(300,450,260,85),string.Empty,no)) turn_change =false;

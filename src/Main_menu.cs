@@ -326,7 +326,7 @@ public class main_menu : MonoBehaviour {
 		else if(c1)
 		{
 			GUI.DrawTexture(new Rect(0,0,native_width,native_height),obg);  
-			GUI.Label(new Rect(0,100,1280,100),"Select " + Global.name1 + " Country...",labelStyle);
+			GUI.Label(new Rect(0,100,native_width,100),"Select " + Global.name1 + " Country...",labelStyle);
 			
 			if(GUI.Button(new Rect(35,220,180,180),"",aus))
 			{
@@ -413,7 +413,7 @@ public class main_menu : MonoBehaviour {
 		else if(c2)
 		{
 			GUI.DrawTexture(new Rect(0,0,native_width,native_height),obg);  
-			GUI.Label(new Rect(0,100,1280,100),"Select " + Global.name2 + " Country...",labelStyle);
+			GUI.Label(new Rect(0,100,native_width,100),"Select " + Global.name2 + " Country...",labelStyle);
 			
 			if(GUI.Button(new Rect(35,220,180,180),"",aus))
 			{
@@ -485,7 +485,7 @@ public class main_menu : MonoBehaviour {
 			GUI.DrawTexture(new Rect(715,254,256,256),flags[Global.p2]);
 			 
 			 
-			GUI.Label(new Rect(0,0,1280,800),"VS",labelStyle);
+			GUI.Label(new Rect(0,0,native_width,native_height),"VS",labelStyle);
 			GUI.Label(new Rect(180,550,420,100), Global.name1,labelStyle);
 			GUI.Label(new Rect(680,550,420,100), Global.name2,labelStyle);
 			 
